@@ -12,8 +12,6 @@ public class GamePlayManager : MonoBehaviour {
 
 	void Start () {
 		Physics.IgnoreLayerCollision(8,8,true);
-		if(PlayerPrefs.GetInt("HelpScreen") == 1)
-			GameStart();
 	}
 
 	void GenerateObstacles () {
