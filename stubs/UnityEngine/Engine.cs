@@ -180,32 +180,28 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		const string file = "PlayerPrefs.txt";
-		static Dictionary<string, int> prefs;
 
-		static Dictionary<string, int> Prefs
+		static Dictionary<string, int> Read()
 		{
-			get
-			{
-				return prefs ??= File.Exists(file)
-					? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
-					: new Dictionary<string, int>();
-			}
+			return File.Exists(file)
+				? File.ReadAllLines(file).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]))
+				: new Dictionary<string, int>();
 		}
 
 		public static int GetInt(string key)
 		{
-			return Prefs.TryGetValue(key, out int value) ? value : 0;
+			return Read().GetValueOrDefault(key);
 		}
 
 		public static void SetInt(string key, int value)
 		{
-			Prefs[key] = value;
-			File.WriteAllLines(file, Prefs.Select(p => p.Key + "=" + p.Value));
+			Dictionary<string, int> prefs = Read();
+			prefs[key] = value;
+			File.WriteAllLines(file, prefs.Select(p => p.Key + "=" + p.Value));
 		}
 
 		public static void DeleteAll()
 		{
-			prefs = new Dictionary<string, int>();
 			File.Delete(file);
 		}
 	}
