@@ -52,9 +52,6 @@ public static class Host
 			foreach (GameObject go_shown in Engine.objects)
 				Console.WriteLine("object " + go_shown.name + " " + ScreenPoint(go_shown));
 			break;
-		default:
-			Console.WriteLine("commands: tap X Y, wait S, look");
-			break;
 		}
 	}
 

@@ -103,7 +103,7 @@ namespace UnityEngine
 	{
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 
@@ -121,7 +121,7 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public class Animation : Behaviour
+	public class Animation : Component
 	{
 		public WrapMode wrapMode;
 		Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
