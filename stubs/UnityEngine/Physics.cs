@@ -71,8 +71,6 @@ namespace UnityEngine
 		{
 			if (ignore)
 				ignored.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
-			else
-				ignored.Remove((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 		}
 
 		// Each pair that starts to touch tells the behaviours of both objects.
