@@ -45,8 +45,9 @@ public class WindowTests : Play
 		Assert.Empty(Obstacles());
 		Assert.Equal(1, Time.timeScale);
 
+		// Home taken while the panel is still sliding down, 80 pixels above its place.
 		GameObject audio = GameObject.Find("AudioManager");
-		Assert.Equal("sound buttons\nsound buttons\nload scene 0\n", Say("tap 80 600", "wait 0.3", "tap 140 160"));
+		Assert.Equal("sound buttons\nsound buttons\nload scene 0\n", Say("tap 80 600", "wait 0.2", "tap 140 60"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.NotSame(audio, GameObject.Find("AudioManager"));
 		Assert.Contains("sound laugh", Say("wait 0.1", "tap 480 500", "wait 0.1"));
