@@ -85,16 +85,11 @@ public static class Host
 
 	static void MenuScene()
 	{
+		// AudioManager plays its sources by index, in this order.
 		GameObject go_audio = new GameObject("AudioManager");
-		AudioManager am = go_audio.AddComponent<AudioManager>();
-		AudioSource[] as_sources = new[] { "laugh", "cry", "ball", "balloon", "bee", "buttons" }
-			.Select(s => { AudioSource a = go_audio.AddComponent<AudioSource>(); a.clip = new AudioClip { name = s }; return a; }).ToArray();
-		am.as_laugh = as_sources[0];
-		am.as_cry = as_sources[1];
-		am.as_ball = as_sources[2];
-		am.as_balloon = as_sources[3];
-		am.as_bee = as_sources[4];
-		am.as_buttons = as_sources[5];
+		go_audio.AddComponent<AudioManager>();
+		foreach (string s_clip in new[] { "laugh", "cry", "ball", "balloon", "bee", "buttons" })
+			go_audio.AddComponent<AudioSource>().clip = new AudioClip { name = s_clip };
 		Menu menu = new GameObject("Menu").AddComponent<Menu>();
 		menu.gui_TiTi = gui_skin;
 		menu.t2d_menuBg = Textures("MenuBg")[0];

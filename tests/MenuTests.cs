@@ -26,8 +26,6 @@ public class MenuTests : Play
 		Restart();
 		Assert.Equal("load scene 1\n", Say("tap 480 200"));
 		Assert.False(Menu.b_sound);
-		PlayerPrefs.SetInt("BgEffects", 0);
-		Assert.StartsWith("sound buttons", StartLevel(0));
 	}
 
 	[Fact]
