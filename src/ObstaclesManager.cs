@@ -33,8 +33,8 @@ public class ObstaclesManager : MonoBehaviour {
 		{
 			// Picks one of three bee textures. t_beeTextures needs at least 3 entries.
 			int i_randomGenerator = UnityEngine.Random.Range(0,3);
-			Transform t_temp1 = this.transform.Find("Bee_AnimPart/Bee_model/bee_body2");
-			t_temp1.GetComponent<SkinnedMeshRenderer>().renderer.material.mainTexture = t_beeTextures[i_randomGenerator];
+			Transform t_beeBody = this.transform.Find("Bee_AnimPart/Bee_model/bee_body2");
+			t_beeBody.GetComponent<SkinnedMeshRenderer>().renderer.material.mainTexture = t_beeTextures[i_randomGenerator];
 		}
 		if(gameObject.name == "Balloon(Clone)")
 		{
