@@ -125,17 +125,17 @@ namespace UnityEngine
 	{
 		public Quaternion rotation = Quaternion.identity;
 		internal List<Transform> children = new List<Transform>();
-		Vector3 p;
-		Transform up;
+		Vector3 worldPosition;
+		Transform parentTransform;
 
 		// World position; children move with it.
 		public Vector3 position
 		{
-			get { return p; }
+			get { return worldPosition; }
 			set
 			{
-				Vector3 delta = value - p;
-				p = value;
+				Vector3 delta = value - worldPosition;
+				worldPosition = value;
 				foreach (Transform child in children)
 					child.position += delta;
 			}
@@ -143,12 +143,12 @@ namespace UnityEngine
 
 		public Transform parent
 		{
-			get { return up; }
+			get { return parentTransform; }
 			set
 			{
-				up?.children.Remove(this);
-				up = value;
-				up?.children.Add(this);
+				parentTransform?.children.Remove(this);
+				parentTransform = value;
+				parentTransform?.children.Add(this);
 			}
 		}
 
@@ -169,7 +169,7 @@ namespace UnityEngine
 		{
 			Transform copy = (Transform)base.Copy(owner);
 			copy.children = new List<Transform>();
-			copy.up = null;
+			copy.parentTransform = null;
 			return copy;
 		}
 	}
